@@ -52,4 +52,14 @@ public class QueryTests
         Assert.Equal(new[] { "hostname", "Main", "" }, query.GetServerInfoTokens("127.0.0.1", Answer("hostname", "Main", "")));
         Assert.Equal(new[] { "hostname", "Main" }, query.GetServerInfoTokensBySocket("127.0.0.1", Answer("hostname", "Main")));
     }
+
+    [Fact]
+    public void GetServerInfoTokensGivesUpWhenNoReplyComes()
+    {
+        using var silent = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+        int port = ((IPEndPoint)silent.Client.LocalEndPoint).Port;
+        var query = Task.Run(() => new UdpServerQuery().GetServerInfoTokens("127.0.0.1", port));
+        var e = Assert.Throws<AggregateException>(() => query.Wait(60000));
+        Assert.IsType<SocketException>(e.InnerException);
+    }
 }

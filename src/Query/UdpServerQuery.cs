@@ -9,18 +9,19 @@ namespace TVServerQuery.Query
     {
         public string[] GetServerInfoTokens(string ip, int port)
         {
-            UdpClient udp = new UdpClient();
             // Fixed request datagram; both query methods send the same bytes.
             byte[] data = { 0xfe, 0xfd, 0x00, 0xae, 0xca, 0x25, 0x00, 0xff, 0xff, 0xff };
             System.Net.IPEndPoint endPoint = new System.Net.IPEndPoint(
                System.Net.IPAddress.Parse(ip), port);
+            UdpClient udp = new UdpClient();
             byte[] response;
             try
             {
                 udp.Connect(endPoint);
                 udp.Send(data, data.Length);
-                // Blocks with no timeout until a datagram arrives, so an unreachable server hangs
-                // this call.
+                // Receive throws a SocketException after 30 seconds without a reply instead of
+                // blocking forever.
+                udp.Client.ReceiveTimeout = 30000;
                 response = udp.Receive(ref endPoint);
             }
             finally
