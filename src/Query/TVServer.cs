@@ -14,7 +14,7 @@ namespace TVServerQuery.Query
             var ret = new QueryResponse();
             // Throws KeyNotFoundException or FormatException if the reply lacks a numeric
             // "numplayers".
-            int nPLayers = int.Parse(serverStatus["numplayers"]);
+            int playerCount = int.Parse(serverStatus["numplayers"]);
 
             ret.MapName = serverStatus["mapname"];
             ret.ServerName = serverStatus["hostname"];
@@ -27,7 +27,7 @@ namespace TVServerQuery.Query
             ret.Team2.Players = GetTeamPlayers(tokens, ret.Team2.Name);
             // Players on neither named team are counted as observers, e.g. 10 players with 4 and 3
             // on teams gives 3.
-            ret.Observers = nPLayers - ret.Team1.Players.Length - ret.Team2.Players.Length;
+            ret.Observers = playerCount - ret.Team1.Players.Length - ret.Team2.Players.Length;
             return ret;
         }
 
