@@ -35,8 +35,7 @@ namespace TVServerQuery.Query
             // The first 5 bytes of the reply are skipped as a header; a reply shorter than 5 bytes
             // makes GetString throw.
             string s = UTF8Encoding.UTF8.GetString(response, 5, response.Length - 5);
-            var tokens = s.Split('\0');
-            return tokens;
+            return s.Split('\0');
         }
 
         public string[] GetServerInfoTokensBySocket(string ip, int port)
