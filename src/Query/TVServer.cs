@@ -19,10 +19,10 @@ namespace TVServerQuery.Query
             ret.MapName = serverStatus["mapname"];
             ret.ServerName = serverStatus["hostname"];
             ret.GameType = serverStatus["gametype"];
-            ret.Team1 = new Model.Team();
+            ret.Team1 = new Team();
             ret.Team1.Name = serverStatus["teamone"];
             ret.Team1.Players = GetTeamPlayers(tokens, ret.Team1.Name);
-            ret.Team2 = new Model.Team();
+            ret.Team2 = new Team();
             ret.Team2.Name = serverStatus["teamtwo"];
             ret.Team2.Players = GetTeamPlayers(tokens, ret.Team2.Name);
             // Players on neither named team are counted as observers, e.g. 10 players with 4 and 3

@@ -11,8 +11,8 @@ namespace TVServerQuery.Query
         {
             // Fixed request datagram; both query methods send the same bytes.
             byte[] data = { 0xfe, 0xfd, 0x00, 0xae, 0xca, 0x25, 0x00, 0xff, 0xff, 0xff };
-            System.Net.IPEndPoint endPoint = new System.Net.IPEndPoint(
-               System.Net.IPAddress.Parse(ip), port);
+            IPEndPoint endPoint = new IPEndPoint(
+               IPAddress.Parse(ip), port);
             UdpClient udp = new UdpClient();
             byte[] response;
             try
